@@ -48,7 +48,7 @@ public class PTXLIB
 
     /// <summary>
     /// The CH variants take raw bytes, so the caller chooses the text encoding; print passes
-    /// Encoding.Default bytes to the POINT variant.
+    /// Encoding.UTF8 bytes to the POINT variant, matching PTXA_FontSetup(3, "UTF8").
     /// </summary>
     [DllImport("PTXLIB.dll")]
     public static extern Int32 PTXA_PrintTextCH(Int32 lForm, Int32 SR, Int32 SC, Int32 VE, Int32 HE, byte[] data);

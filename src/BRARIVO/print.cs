@@ -74,9 +74,12 @@ namespace BRARIVO
                     timeOver = true;
                     sw.Stop();
                     // The abort unwinds the worker through its catch and finally, so the port
-                    // still closes and ErrorCode becomes "-1".
+                    // still closes and ErrorCode becomes "-1". The bounded Join waits for that
+                    // unwinding, which may end after Abort returns, without hanging on a worker
+                    // stuck in a native call.
                     t1.Interrupt();
                     t1.Abort();
+                    t1.Join(5000);
                     break;
                 }
 
@@ -233,9 +236,9 @@ namespace BRARIVO
                 int LEFT_TITLE_LINE1_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_분류번호_v"));
                 int LEFT_TITLE_LINE1_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_분류번호_h"));
                 String LEFT_TITLE_LINE1_TITLETEXT = INIFILE.GetIniValue(INI_SEC, "좌타이틀_분류번호_문자");
-                // '*' becomes 'x' before encoding. Encoding.Default is the machine's ANSI code
-                // page, so the printed bytes depend on the Windows locale.
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_TITLE_LINE1_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE1_POINT_X + OFFSET_X, LEFT_TITLE_LINE1_POINT_V, LEFT_TITLE_LINE1_POINT_H, Encoding.Default.GetBytes(LEFT_TITLE_LINE1_TITLETEXT.Replace("*", "x")));
+                // '*' becomes 'x' before encoding. The text is sent as UTF-8, the encoding the
+                // printer was set to above, whatever the machine's code page.
+                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_TITLE_LINE1_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE1_POINT_X + OFFSET_X, LEFT_TITLE_LINE1_POINT_V, LEFT_TITLE_LINE1_POINT_H, Encoding.UTF8.GetBytes(LEFT_TITLE_LINE1_TITLETEXT.Replace("*", "x")));
 
                 // 11. 좌 타이틀 2 - 품명.
                 int LEFT_TITLE_LINE2_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_품명_y"));
@@ -243,7 +246,7 @@ namespace BRARIVO
                 int LEFT_TITLE_LINE2_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_품명_v"));
                 int LEFT_TITLE_LINE2_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_품명_h"));
                 String LEFT_TITLE_LINE2_TITLETEXT = INIFILE.GetIniValue(INI_SEC, "좌타이틀_품명_문자");
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_TITLE_LINE2_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE2_POINT_X + OFFSET_X, LEFT_TITLE_LINE2_POINT_V, LEFT_TITLE_LINE2_POINT_H, Encoding.Default.GetBytes(LEFT_TITLE_LINE2_TITLETEXT.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_TITLE_LINE2_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE2_POINT_X + OFFSET_X, LEFT_TITLE_LINE2_POINT_V, LEFT_TITLE_LINE2_POINT_H, Encoding.UTF8.GetBytes(LEFT_TITLE_LINE2_TITLETEXT.Replace("*", "x")));
 
                 // 12. 좌 타이틀 3 - 규격명.
                 int LEFT_TITLE_LINE3_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_규격명_y"));
@@ -251,7 +254,7 @@ namespace BRARIVO
                 int LEFT_TITLE_LINE3_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_규격명_v"));
                 int LEFT_TITLE_LINE3_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_규격명_h"));
                 String LEFT_TITLE_LINE3_TITLETEXT = INIFILE.GetIniValue(INI_SEC, "좌타이틀_규격명_문자");
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_TITLE_LINE3_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE3_POINT_X + OFFSET_X, LEFT_TITLE_LINE3_POINT_V, LEFT_TITLE_LINE3_POINT_H, Encoding.Default.GetBytes(LEFT_TITLE_LINE3_TITLETEXT.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_TITLE_LINE3_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE3_POINT_X + OFFSET_X, LEFT_TITLE_LINE3_POINT_V, LEFT_TITLE_LINE3_POINT_H, Encoding.UTF8.GetBytes(LEFT_TITLE_LINE3_TITLETEXT.Replace("*", "x")));
 
                 // 13. 좌 타이틀 4 - 비고.
                 int LEFT_TITLE_LINE4_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_비고_y"));
@@ -259,7 +262,7 @@ namespace BRARIVO
                 int LEFT_TITLE_LINE4_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_비고_v"));
                 int LEFT_TITLE_LINE4_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_비고_h"));
                 String LEFT_TITLE_LINE4_TITLETEXT = INIFILE.GetIniValue(INI_SEC, "좌타이틀_비고_문자");
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_TITLE_LINE4_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE4_POINT_X + OFFSET_X, LEFT_TITLE_LINE4_POINT_V, LEFT_TITLE_LINE4_POINT_H, Encoding.Default.GetBytes(LEFT_TITLE_LINE4_TITLETEXT.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_TITLE_LINE4_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE4_POINT_X + OFFSET_X, LEFT_TITLE_LINE4_POINT_V, LEFT_TITLE_LINE4_POINT_H, Encoding.UTF8.GetBytes(LEFT_TITLE_LINE4_TITLETEXT.Replace("*", "x")));
 
                 // 14. 우 타이틀 1 - 취득단가.
                 int RIGHT_TITLE_LINE1_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우타이틀_취득단가_y"));
@@ -267,7 +270,7 @@ namespace BRARIVO
                 int RIGHT_TITLE_LINE1_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우타이틀_취득단가_v"));
                 int RIGHT_TITLE_LINE1_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우타이틀_취득단가_h"));
                 String RIGHT_TITLE_LINE1_TITLETEXT = INIFILE.GetIniValue(INI_SEC, "우타이틀_취득단가_문자");
-                PTXLIB.PTXA_PrintTextCH_POINT(result, RIGHT_TITLE_LINE1_POINT_Y + OFFSET_Y, RIGHT_TITLE_LINE1_POINT_X + OFFSET_X, RIGHT_TITLE_LINE1_POINT_V, RIGHT_TITLE_LINE1_POINT_H, Encoding.Default.GetBytes(RIGHT_TITLE_LINE1_TITLETEXT.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(result, RIGHT_TITLE_LINE1_POINT_Y + OFFSET_Y, RIGHT_TITLE_LINE1_POINT_X + OFFSET_X, RIGHT_TITLE_LINE1_POINT_V, RIGHT_TITLE_LINE1_POINT_H, Encoding.UTF8.GetBytes(RIGHT_TITLE_LINE1_TITLETEXT.Replace("*", "x")));
 
                 // 15. 우 타이틀 2 - 취득일자.
                 int RIGHT_TITLE_LINE2_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우타이틀_취득일자_y"));
@@ -275,7 +278,7 @@ namespace BRARIVO
                 int RIGHT_TITLE_LINE2_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우타이틀_취득일자_v"));
                 int RIGHT_TITLE_LINE2_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우타이틀_취득일자_h"));
                 String RIGHT_TITLE_LINE2_TITLETEXT = INIFILE.GetIniValue(INI_SEC, "우타이틀_취득일자_문자");
-                PTXLIB.PTXA_PrintTextCH_POINT(result, RIGHT_TITLE_LINE2_POINT_Y + OFFSET_Y, RIGHT_TITLE_LINE2_POINT_X + OFFSET_X, RIGHT_TITLE_LINE2_POINT_V, RIGHT_TITLE_LINE2_POINT_H, Encoding.Default.GetBytes(RIGHT_TITLE_LINE2_TITLETEXT.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(result, RIGHT_TITLE_LINE2_POINT_Y + OFFSET_Y, RIGHT_TITLE_LINE2_POINT_X + OFFSET_X, RIGHT_TITLE_LINE2_POINT_V, RIGHT_TITLE_LINE2_POINT_H, Encoding.UTF8.GetBytes(RIGHT_TITLE_LINE2_TITLETEXT.Replace("*", "x")));
 
                 // 16. 좌 밸류 1 - 물품분류번호.
                 int LEFT_VALUE_LINE1_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_분류번호_y"));
@@ -284,42 +287,42 @@ namespace BRARIVO
                 int LEFT_VALUE_LINE1_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_분류번호_h"));
                 // pData fields are used as they are; a null field throws on Replace and fails the
                 // whole job.
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_VALUE_LINE1_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE1_POINT_X + OFFSET_X, LEFT_VALUE_LINE1_POINT_V, LEFT_VALUE_LINE1_POINT_H, Encoding.Default.GetBytes(pData.g2bNo.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_VALUE_LINE1_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE1_POINT_X + OFFSET_X, LEFT_VALUE_LINE1_POINT_V, LEFT_VALUE_LINE1_POINT_H, Encoding.UTF8.GetBytes(pData.g2bNo.Replace("*", "x")));
 
                 // 17. 좌 밸류 2 - 품명.
                 int LEFT_VALUE_LINE2_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_품명_y"));
                 int LEFT_VALUE_LINE2_POINT_X = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_품명_x"));
                 int LEFT_VALUE_LINE2_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_품명_v"));
                 int LEFT_VALUE_LINE2_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_품명_h"));
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_VALUE_LINE2_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE2_POINT_X + OFFSET_X, LEFT_VALUE_LINE2_POINT_V, LEFT_VALUE_LINE2_POINT_H, Encoding.Default.GetBytes(pData.thngNm.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_VALUE_LINE2_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE2_POINT_X + OFFSET_X, LEFT_VALUE_LINE2_POINT_V, LEFT_VALUE_LINE2_POINT_H, Encoding.UTF8.GetBytes(pData.thngNm.Replace("*", "x")));
 
                 // 18. 좌 밸류 3 - 규격명.
                 int LEFT_VALUE_LINE3_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_규격명_y"));
                 int LEFT_VALUE_LINE3_POINT_X = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_규격명_x"));
                 int LEFT_VALUE_LINE3_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_규격명_v"));
                 int LEFT_VALUE_LINE3_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_규격명_h"));
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_VALUE_LINE3_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE3_POINT_X + OFFSET_X, LEFT_VALUE_LINE3_POINT_V, LEFT_VALUE_LINE3_POINT_H, Encoding.Default.GetBytes(pData.thngIdntfcNm.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_VALUE_LINE3_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE3_POINT_X + OFFSET_X, LEFT_VALUE_LINE3_POINT_V, LEFT_VALUE_LINE3_POINT_H, Encoding.UTF8.GetBytes(pData.thngIdntfcNm.Replace("*", "x")));
 
                 // 19. 좌 밸류 4 - 비고.
                 int LEFT_VALUE_LINE4_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_비고_y"));
                 int LEFT_VALUE_LINE4_POINT_X = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_비고_x"));
                 int LEFT_VALUE_LINE4_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_비고_v"));
                 int LEFT_VALUE_LINE4_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_비고_h"));
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_VALUE_LINE4_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE4_POINT_X + OFFSET_X, LEFT_VALUE_LINE4_POINT_V, LEFT_VALUE_LINE4_POINT_H, Encoding.Default.GetBytes(pData.rm.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_VALUE_LINE4_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE4_POINT_X + OFFSET_X, LEFT_VALUE_LINE4_POINT_V, LEFT_VALUE_LINE4_POINT_H, Encoding.UTF8.GetBytes(pData.rm.Replace("*", "x")));
 
                 // 20. 우 밸류 1 - 취득단가.
                 int RIGHT_VALUE_LINE1_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득단가_y"));
                 int RIGHT_VALUE_LINE1_POINT_X = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득단가_x"));
                 int RIGHT_VALUE_LINE1_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득단가_v"));
                 int RIGHT_VALUE_LINE1_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득단가_h"));
-                PTXLIB.PTXA_PrintTextCH_POINT(result, RIGHT_VALUE_LINE1_POINT_Y + OFFSET_Y, RIGHT_VALUE_LINE1_POINT_X + OFFSET_X, RIGHT_VALUE_LINE1_POINT_V, RIGHT_VALUE_LINE1_POINT_H, Encoding.Default.GetBytes(pData.acqsAmt.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(result, RIGHT_VALUE_LINE1_POINT_Y + OFFSET_Y, RIGHT_VALUE_LINE1_POINT_X + OFFSET_X, RIGHT_VALUE_LINE1_POINT_V, RIGHT_VALUE_LINE1_POINT_H, Encoding.UTF8.GetBytes(pData.acqsAmt.Replace("*", "x")));
 
                 // 21. 우 밸류 2 - 취득일자.
                 int RIGHT_VALUE_LINE2_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득일자_y"));
                 int RIGHT_VALUE_LINE2_POINT_X = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득일자_x"));
                 int RIGHT_VALUE_LINE2_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득일자_v"));
                 int RIGHT_VALUE_LINE2_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득일자_h"));
-                PTXLIB.PTXA_PrintTextCH_POINT(result, RIGHT_VALUE_LINE2_POINT_Y + OFFSET_Y, RIGHT_VALUE_LINE2_POINT_X + OFFSET_X, RIGHT_VALUE_LINE2_POINT_V, RIGHT_VALUE_LINE2_POINT_H, Encoding.Default.GetBytes(pData.acqsDte.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(result, RIGHT_VALUE_LINE2_POINT_Y + OFFSET_Y, RIGHT_VALUE_LINE2_POINT_X + OFFSET_X, RIGHT_VALUE_LINE2_POINT_V, RIGHT_VALUE_LINE2_POINT_H, Encoding.UTF8.GetBytes(pData.acqsDte.Replace("*", "x")));
 
 
                 // 22. 최하단 기타.
@@ -327,7 +330,7 @@ namespace BRARIVO
                 int ETC_VALUE_POINT_X = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "최하단_기타_x"));
                 int ETC_VALUE_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "최하단_기타_v"));
                 int ETC_VALUE_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "최하단_기타_h"));
-                PTXLIB.PTXA_PrintTextCH_POINT(result, ETC_VALUE_POINT_Y + OFFSET_Y, ETC_VALUE_POINT_X + OFFSET_X, ETC_VALUE_POINT_V, ETC_VALUE_POINT_H, Encoding.Default.GetBytes(pData.etc.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(result, ETC_VALUE_POINT_Y + OFFSET_Y, ETC_VALUE_POINT_X + OFFSET_X, ETC_VALUE_POINT_V, ETC_VALUE_POINT_H, Encoding.UTF8.GetBytes(pData.etc.Replace("*", "x")));
 
                 // 23. 추가문구.
                 string ADD_USE_YN = INIFILE.GetIniValue(INI_SEC, "공급자추가문구인쇄여부");
@@ -340,7 +343,7 @@ namespace BRARIVO
                     int ADDX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "공급자추가문구_x"));
                     int ADDV = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "공급자추가문구_v"));
                     int ADDH = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "공급자추가문구_h"));
-                    if (ADD_YOUBI.Trim().Length > 0) PTXLIB.PTXA_PrintTextCH_POINT(result, ADDY + OFFSET_Y, ADDX + OFFSET_X, ADDV, ADDH, Encoding.Default.GetBytes(ADD_YOUBI.Replace("*", "x")));
+                    if (ADD_YOUBI.Trim().Length > 0) PTXLIB.PTXA_PrintTextCH_POINT(result, ADDY + OFFSET_Y, ADDX + OFFSET_X, ADDV, ADDH, Encoding.UTF8.GetBytes(ADD_YOUBI.Replace("*", "x")));
                 }
 
                 // No increment, so every label carries exactly this tag number, with '*' turned
