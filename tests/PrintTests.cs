@@ -56,6 +56,8 @@ namespace BRARIVO.Tests
         [Fact]
         public void LabelJobPrintsTheLabelAndWritesTheTag()
         {
+            // The worker must reach the progress window through its UI thread, as WinForms requires.
+            Control.CheckForIllegalCrossThreadCalls = true;
             ReturnData r = Print(Tag);
 
             Assert.Equal("0", r.ErrorCode);

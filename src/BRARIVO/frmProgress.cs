@@ -34,9 +34,6 @@ namespace BRARIVO
         public frmProgress()
         {
             InitializeComponent();
-            // print's worker thread writes label2, progressBar1 and BackColor directly; with this
-            // set to false, WinForms skips its cross-thread check.
-            CheckForIllegalCrossThreadCalls = false;
         }
 
         public void showq()

@@ -114,8 +114,9 @@ namespace BRARIVO
         }
 
         /// <summary>
-        /// Worker body. Every stage updates FRM from this thread. Any exception, including a
-        /// non-numeric template value, becomes ErrorCode "-1" with the exception message.
+        /// Worker body. Every stage updates FRM through Invoke, on the thread that made it, which
+        /// StartPrint keeps pumping with DoEvents. Any exception, including a non-numeric template
+        /// value, becomes ErrorCode "-1" with the exception message.
         /// </summary>
         public void DoSomething()
         {
@@ -124,8 +125,11 @@ namespace BRARIVO
             try
             {
 
-                FRM.label2.Text = "라벨인쇄위치를 정열하고 있습니다.";
-                FRM.progressBar1.Value++;
+                FRM.Invoke((MethodInvoker)delegate
+                {
+                    FRM.label2.Text = "라벨인쇄위치를 정열하고 있습니다.";
+                    FRM.progressBar1.Value++;
+                });
 
                 // Every numeric key below goes through Int32.Parse, so one non-numeric value
                 // throws FormatException and fails the job before anything is sent to print.
@@ -156,8 +160,11 @@ namespace BRARIVO
                 PTXLIB.PTXA_FontSetup(0, DOWNLOAD_FONTNAME);
                 PTXLIB.PTXA_FontSetup(3, "UTF8");
 
-                FRM.label2.Text = "RFID TAG 를 WRITE 하고 있습니다.";
-                FRM.progressBar1.Value++;
+                FRM.Invoke((MethodInvoker)delegate
+                {
+                    FRM.label2.Text = "RFID TAG 를 WRITE 하고 있습니다.";
+                    FRM.progressBar1.Value++;
+                });
                 // 1. 일반설정
                 int OFFSET_X = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "인쇄시작점X"));
                 int OFFSET_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "인쇄시작점Y"));
@@ -356,8 +363,11 @@ namespace BRARIVO
                 PTXLIB.PTXA_VerifyRFID(result, "", "EPC", 128, "H");
                 PTXLIB.PTXA_PrintForm(result);
 
-                FRM.label2.Text = "프린터로 데이터전송을 완료했습니다.\r\nVerify 및 인쇄하고 있습니다.";
-                FRM.progressBar1.Value++;
+                FRM.Invoke((MethodInvoker)delegate
+                {
+                    FRM.label2.Text = "프린터로 데이터전송을 완료했습니다.\r\nVerify 및 인쇄하고 있습니다.";
+                    FRM.progressBar1.Value++;
+                });
 
                 // The reply is read up to "\r\n", and that terminator is removed before comparing.
                 string readtag = Marshal.PtrToStringAnsi(PTXLIB.PTXA_Read("\r\n")).Replace("\r\n", "");
@@ -367,9 +377,12 @@ namespace BRARIVO
                 if (!(readtag.Trim().Length == pData.rfidTagNo.Trim().Length)) { throw new Exception("Verify Tag 를 통과하지 못했습니다.태그를 폐기하십시오.1"); }
                 if (pData.rfidTagNo.Trim().Substring(0, readtag.Trim().Length) != readtag.Trim()) { throw new Exception("Verify Tag 를 통과하지 못했습니다.태그를 폐기하십시오.2"); }
 
-                FRM.BackColor = System.Drawing.Color.Blue;
-                FRM.label2.Text = "완료되었습니다.";
-                FRM.progressBar1.Value++;
+                FRM.Invoke((MethodInvoker)delegate
+                {
+                    FRM.BackColor = System.Drawing.Color.Blue;
+                    FRM.label2.Text = "완료되었습니다.";
+                    FRM.progressBar1.Value++;
+                });
                 // "0" is the success value StartPrint passes back.
                 rData.ErrorCode = "0";
                 rData.ErrorMsg = "";
