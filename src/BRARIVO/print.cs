@@ -31,7 +31,7 @@ namespace BRARIVO
         public PrintData pData { get; set; }
         public ReturnData rData { get; set; }
 
-        Thread t1 = null;
+        Thread worker = null;
         /// <summary>
         /// Returns rData with ErrorCode "0" on success and "-1" on failure or timeout, with
         /// ErrorMsg holding the reason.
@@ -56,8 +56,8 @@ namespace BRARIVO
             FRM.TopLevel = true;
             
 
-            t1 = new Thread(DoSomething);
-            t1.Start();
+            worker = new Thread(PrintLabel);
+            worker.Start();
 
             // Polls on the UI thread rather than blocking so Application.DoEvents keeps the window
             // painting. The wait ends when ErrorCode is set, when the worker ends, or after 30000
@@ -77,18 +77,18 @@ namespace BRARIVO
                     // still closes and ErrorCode becomes "-1". The bounded Join waits for that
                     // unwinding, which may end after Abort returns, without hanging on a worker
                     // stuck in a native call.
-                    t1.Interrupt();
-                    t1.Abort();
-                    t1.Join(5000);
+                    worker.Interrupt();
+                    worker.Abort();
+                    worker.Join(5000);
                     break;
                 }
 
                 // The worker sets ErrorCode before it ends, so its own result is returned here.
-                if (!t1.IsAlive) //Thread 종료
+                if (!worker.IsAlive) //Thread 종료
                 {
                     timeOver = false;
                     sw.Stop();
-                    t1.Abort();
+                    worker.Abort();
                     break;
                 }
                 // Elapsed whole seconds padded to two digits, e.g. 7500 ms shows "07 초 경과".
@@ -118,7 +118,7 @@ namespace BRARIVO
         /// StartPrint keeps pumping with DoEvents. Any exception, including a non-numeric template
         /// value, becomes ErrorCode "-1" with the exception message.
         /// </summary>
-        public void DoSomething()
+        public void PrintLabel()
         {
             rData.ErrorCode = string.Empty;
             rData.ErrorMsg = string.Empty;
