@@ -47,8 +47,7 @@ namespace BRARIVO
 
             if (!target.Equals(IntPtr.Zero))
             {
-                // 1 is SW_SHOWNORMAL.
-                ShowWindowAsync(target, 1);
+                ShowWindowAsync(target, SW_SHOWNORMAL);
                 SetForegroundWindow(target);
             }
 
@@ -68,8 +67,7 @@ namespace BRARIVO
             // before the worker runs.
             while (rData.ErrorCode.Trim().Length == 0)
             {
-                long z = sw.ElapsedMilliseconds;
-                if (z > 30000) // 30초 경과
+                if (sw.ElapsedMilliseconds > 30000) // 30초 경과
                 {
                     timeOver = true;
                     sw.Stop();
