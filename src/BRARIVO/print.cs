@@ -153,7 +153,7 @@ namespace BRARIVO
                 PTXLIB.PTXA_Scale(300, 300);
                 PTXLIB.PTXA_JobSetup(7, 180);
                 PTXLIB.PTXA_FormSetup(2, 1);
-                Int32 result = PTXLIB.PTXA_CreateForm("melsaroform_001");
+                Int32 labelForm = PTXLIB.PTXA_CreateForm("melsaroform_001");
                 // 기본폰트.
                 PTXLIB.PTXA_FontSetup(0, DOWNLOAD_FONTNAME);
                 PTXLIB.PTXA_FontSetup(3, "UTF8");
@@ -175,7 +175,7 @@ namespace BRARIVO
                 int DRAW_BOX_ENDX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "박스인쇄_박스넓이"));
                 // Row (y) comes before column (x). The values under the height and width keys are
                 // passed as end coordinates plus offset, not added to the start.
-                PTXLIB.PTXA_DrawBox(result, DRAW_BOX_LINETHINK, DRAW_BOX_STARTY + OFFSET_Y, DRAW_BOX_STARTX + OFFSET_X, DRAW_BOX_ENDY + OFFSET_Y, DRAW_BOX_ENDX + OFFSET_X);
+                PTXLIB.PTXA_DrawBox(labelForm, DRAW_BOX_LINETHINK, DRAW_BOX_STARTY + OFFSET_Y, DRAW_BOX_STARTX + OFFSET_X, DRAW_BOX_ENDY + OFFSET_Y, DRAW_BOX_ENDX + OFFSET_X);
 
                 // 3. 선긋기 가로1 설정
                 int DRAW_LINE_W1_LINETHINK = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄1_두께"));
@@ -185,7 +185,7 @@ namespace BRARIVO
                 int DRAW_LINE_W1_ENDX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄1_종료x"));
                 // Same row-before-column order as the box; each line reads its own thickness and
                 // both end points.
-                PTXLIB.PTXA_DrawLine(result, DRAW_LINE_W1_LINETHINK, DRAW_LINE_W1_STARTY + OFFSET_Y, DRAW_LINE_W1_STARTX + OFFSET_X, DRAW_LINE_W1_ENDY + OFFSET_Y, DRAW_LINE_W1_ENDX + OFFSET_X);
+                PTXLIB.PTXA_DrawLine(labelForm, DRAW_LINE_W1_LINETHINK, DRAW_LINE_W1_STARTY + OFFSET_Y, DRAW_LINE_W1_STARTX + OFFSET_X, DRAW_LINE_W1_ENDY + OFFSET_Y, DRAW_LINE_W1_ENDX + OFFSET_X);
 
                 // 4. 선긋기 가로2 설정
                 int DRAW_LINE_W2_LINETHINK = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄2_두께"));
@@ -193,7 +193,7 @@ namespace BRARIVO
                 int DRAW_LINE_W2_STARTX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄2_시작x"));
                 int DRAW_LINE_W2_ENDY = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄2_종료y"));
                 int DRAW_LINE_W2_ENDX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄2_종료x"));
-                PTXLIB.PTXA_DrawLine(result, DRAW_LINE_W2_LINETHINK, DRAW_LINE_W2_STARTY + OFFSET_Y, DRAW_LINE_W2_STARTX + OFFSET_X, DRAW_LINE_W2_ENDY + OFFSET_Y, DRAW_LINE_W2_ENDX + OFFSET_X);
+                PTXLIB.PTXA_DrawLine(labelForm, DRAW_LINE_W2_LINETHINK, DRAW_LINE_W2_STARTY + OFFSET_Y, DRAW_LINE_W2_STARTX + OFFSET_X, DRAW_LINE_W2_ENDY + OFFSET_Y, DRAW_LINE_W2_ENDX + OFFSET_X);
 
                 // 5. 선긋기 가로3 설정
                 int DRAW_LINE_W3_LINETHINK = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄3_두께"));
@@ -201,7 +201,7 @@ namespace BRARIVO
                 int DRAW_LINE_W3_STARTX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄3_시작x"));
                 int DRAW_LINE_W3_ENDY = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄3_종료y"));
                 int DRAW_LINE_W3_ENDX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄3_종료x"));
-                PTXLIB.PTXA_DrawLine(result, DRAW_LINE_W3_LINETHINK, DRAW_LINE_W3_STARTY + OFFSET_Y, DRAW_LINE_W3_STARTX + OFFSET_X, DRAW_LINE_W3_ENDY + OFFSET_Y, DRAW_LINE_W3_ENDX + OFFSET_X);
+                PTXLIB.PTXA_DrawLine(labelForm, DRAW_LINE_W3_LINETHINK, DRAW_LINE_W3_STARTY + OFFSET_Y, DRAW_LINE_W3_STARTX + OFFSET_X, DRAW_LINE_W3_ENDY + OFFSET_Y, DRAW_LINE_W3_ENDX + OFFSET_X);
 
                 // 6. 선긋기 가로4 설정
                 int DRAW_LINE_W4_LINETHINK = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄4_두께"));
@@ -209,7 +209,7 @@ namespace BRARIVO
                 int DRAW_LINE_W4_STARTX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄4_시작x"));
                 int DRAW_LINE_W4_ENDY = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄4_종료y"));
                 int DRAW_LINE_W4_ENDX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "가로인쇄4_종료x"));
-                PTXLIB.PTXA_DrawLine(result, DRAW_LINE_W4_LINETHINK, DRAW_LINE_W4_STARTY + OFFSET_Y, DRAW_LINE_W4_STARTX + OFFSET_X, DRAW_LINE_W4_ENDY + OFFSET_Y, DRAW_LINE_W4_ENDX + OFFSET_X);
+                PTXLIB.PTXA_DrawLine(labelForm, DRAW_LINE_W4_LINETHINK, DRAW_LINE_W4_STARTY + OFFSET_Y, DRAW_LINE_W4_STARTX + OFFSET_X, DRAW_LINE_W4_ENDY + OFFSET_Y, DRAW_LINE_W4_ENDX + OFFSET_X);
 
                 // 7. 선긋기 세로1 설정
                 int DRAW_LINE_H1_LINETHINK = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "세로인쇄1_두께"));
@@ -217,7 +217,7 @@ namespace BRARIVO
                 int DRAW_LINE_H1_STARTX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "세로인쇄1_시작x"));
                 int DRAW_LINE_H1_ENDY = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "세로인쇄1_종료y"));
                 int DRAW_LINE_H1_ENDX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "세로인쇄1_종료x"));
-                PTXLIB.PTXA_DrawLine(result, DRAW_LINE_H1_LINETHINK, DRAW_LINE_H1_STARTY + OFFSET_Y, DRAW_LINE_H1_STARTX + OFFSET_X, DRAW_LINE_H1_ENDY + OFFSET_Y, DRAW_LINE_H1_ENDX + OFFSET_X);
+                PTXLIB.PTXA_DrawLine(labelForm, DRAW_LINE_H1_LINETHINK, DRAW_LINE_H1_STARTY + OFFSET_Y, DRAW_LINE_H1_STARTX + OFFSET_X, DRAW_LINE_H1_ENDY + OFFSET_Y, DRAW_LINE_H1_ENDX + OFFSET_X);
 
                 // 8. 선긋기 세로2 설정
                 int DRAW_LINE_H2_LINETHINK = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "세로인쇄2_두께"));
@@ -225,7 +225,7 @@ namespace BRARIVO
                 int DRAW_LINE_H2_STARTX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "세로인쇄2_시작x"));
                 int DRAW_LINE_H2_ENDY = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "세로인쇄2_종료y"));
                 int DRAW_LINE_H2_ENDX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "세로인쇄2_종료x"));
-                PTXLIB.PTXA_DrawLine(result, DRAW_LINE_H2_LINETHINK, DRAW_LINE_H2_STARTY + OFFSET_Y, DRAW_LINE_H2_STARTX + OFFSET_X, DRAW_LINE_H2_ENDY + OFFSET_Y, DRAW_LINE_H2_ENDX + OFFSET_X);
+                PTXLIB.PTXA_DrawLine(labelForm, DRAW_LINE_H2_LINETHINK, DRAW_LINE_H2_STARTY + OFFSET_Y, DRAW_LINE_H2_STARTX + OFFSET_X, DRAW_LINE_H2_ENDY + OFFSET_Y, DRAW_LINE_H2_ENDX + OFFSET_X);
 
                 // 9. 선긋기 세로3 설정
                 int DRAW_LINE_H3_LINETHINK = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "세로인쇄3_두께"));
@@ -233,7 +233,7 @@ namespace BRARIVO
                 int DRAW_LINE_H3_STARTX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "세로인쇄3_시작x"));
                 int DRAW_LINE_H3_ENDY = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "세로인쇄3_종료y"));
                 int DRAW_LINE_H3_ENDX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "세로인쇄3_종료x"));
-                PTXLIB.PTXA_DrawLine(result, DRAW_LINE_H3_LINETHINK, DRAW_LINE_H3_STARTY + OFFSET_Y, DRAW_LINE_H3_STARTX + OFFSET_X, DRAW_LINE_H3_ENDY + OFFSET_Y, DRAW_LINE_H3_ENDX + OFFSET_X);
+                PTXLIB.PTXA_DrawLine(labelForm, DRAW_LINE_H3_LINETHINK, DRAW_LINE_H3_STARTY + OFFSET_Y, DRAW_LINE_H3_STARTX + OFFSET_X, DRAW_LINE_H3_ENDY + OFFSET_Y, DRAW_LINE_H3_ENDX + OFFSET_X);
 
                 // 10. 좌 타이틀 1 - 물품분류번호.
                 int LEFT_TITLE_LINE1_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_분류번호_y"));
@@ -243,7 +243,7 @@ namespace BRARIVO
                 String LEFT_TITLE_LINE1_TITLETEXT = INIFILE.GetIniValue(INI_SEC, "좌타이틀_분류번호_문자");
                 // '*' becomes 'x' before encoding. The text is sent as UTF-8, the encoding the
                 // printer was set to above, whatever the machine's code page.
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_TITLE_LINE1_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE1_POINT_X + OFFSET_X, LEFT_TITLE_LINE1_POINT_V, LEFT_TITLE_LINE1_POINT_H, Encoding.UTF8.GetBytes(LEFT_TITLE_LINE1_TITLETEXT.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(labelForm, LEFT_TITLE_LINE1_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE1_POINT_X + OFFSET_X, LEFT_TITLE_LINE1_POINT_V, LEFT_TITLE_LINE1_POINT_H, Encoding.UTF8.GetBytes(LEFT_TITLE_LINE1_TITLETEXT.Replace("*", "x")));
 
                 // 11. 좌 타이틀 2 - 품명.
                 int LEFT_TITLE_LINE2_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_품명_y"));
@@ -251,7 +251,7 @@ namespace BRARIVO
                 int LEFT_TITLE_LINE2_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_품명_v"));
                 int LEFT_TITLE_LINE2_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_품명_h"));
                 String LEFT_TITLE_LINE2_TITLETEXT = INIFILE.GetIniValue(INI_SEC, "좌타이틀_품명_문자");
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_TITLE_LINE2_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE2_POINT_X + OFFSET_X, LEFT_TITLE_LINE2_POINT_V, LEFT_TITLE_LINE2_POINT_H, Encoding.UTF8.GetBytes(LEFT_TITLE_LINE2_TITLETEXT.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(labelForm, LEFT_TITLE_LINE2_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE2_POINT_X + OFFSET_X, LEFT_TITLE_LINE2_POINT_V, LEFT_TITLE_LINE2_POINT_H, Encoding.UTF8.GetBytes(LEFT_TITLE_LINE2_TITLETEXT.Replace("*", "x")));
 
                 // 12. 좌 타이틀 3 - 규격명.
                 int LEFT_TITLE_LINE3_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_규격명_y"));
@@ -259,7 +259,7 @@ namespace BRARIVO
                 int LEFT_TITLE_LINE3_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_규격명_v"));
                 int LEFT_TITLE_LINE3_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_규격명_h"));
                 String LEFT_TITLE_LINE3_TITLETEXT = INIFILE.GetIniValue(INI_SEC, "좌타이틀_규격명_문자");
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_TITLE_LINE3_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE3_POINT_X + OFFSET_X, LEFT_TITLE_LINE3_POINT_V, LEFT_TITLE_LINE3_POINT_H, Encoding.UTF8.GetBytes(LEFT_TITLE_LINE3_TITLETEXT.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(labelForm, LEFT_TITLE_LINE3_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE3_POINT_X + OFFSET_X, LEFT_TITLE_LINE3_POINT_V, LEFT_TITLE_LINE3_POINT_H, Encoding.UTF8.GetBytes(LEFT_TITLE_LINE3_TITLETEXT.Replace("*", "x")));
 
                 // 13. 좌 타이틀 4 - 비고.
                 int LEFT_TITLE_LINE4_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_비고_y"));
@@ -267,7 +267,7 @@ namespace BRARIVO
                 int LEFT_TITLE_LINE4_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_비고_v"));
                 int LEFT_TITLE_LINE4_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌타이틀_비고_h"));
                 String LEFT_TITLE_LINE4_TITLETEXT = INIFILE.GetIniValue(INI_SEC, "좌타이틀_비고_문자");
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_TITLE_LINE4_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE4_POINT_X + OFFSET_X, LEFT_TITLE_LINE4_POINT_V, LEFT_TITLE_LINE4_POINT_H, Encoding.UTF8.GetBytes(LEFT_TITLE_LINE4_TITLETEXT.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(labelForm, LEFT_TITLE_LINE4_POINT_Y + OFFSET_Y, LEFT_TITLE_LINE4_POINT_X + OFFSET_X, LEFT_TITLE_LINE4_POINT_V, LEFT_TITLE_LINE4_POINT_H, Encoding.UTF8.GetBytes(LEFT_TITLE_LINE4_TITLETEXT.Replace("*", "x")));
 
                 // 14. 우 타이틀 1 - 취득단가.
                 int RIGHT_TITLE_LINE1_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우타이틀_취득단가_y"));
@@ -275,7 +275,7 @@ namespace BRARIVO
                 int RIGHT_TITLE_LINE1_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우타이틀_취득단가_v"));
                 int RIGHT_TITLE_LINE1_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우타이틀_취득단가_h"));
                 String RIGHT_TITLE_LINE1_TITLETEXT = INIFILE.GetIniValue(INI_SEC, "우타이틀_취득단가_문자");
-                PTXLIB.PTXA_PrintTextCH_POINT(result, RIGHT_TITLE_LINE1_POINT_Y + OFFSET_Y, RIGHT_TITLE_LINE1_POINT_X + OFFSET_X, RIGHT_TITLE_LINE1_POINT_V, RIGHT_TITLE_LINE1_POINT_H, Encoding.UTF8.GetBytes(RIGHT_TITLE_LINE1_TITLETEXT.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(labelForm, RIGHT_TITLE_LINE1_POINT_Y + OFFSET_Y, RIGHT_TITLE_LINE1_POINT_X + OFFSET_X, RIGHT_TITLE_LINE1_POINT_V, RIGHT_TITLE_LINE1_POINT_H, Encoding.UTF8.GetBytes(RIGHT_TITLE_LINE1_TITLETEXT.Replace("*", "x")));
 
                 // 15. 우 타이틀 2 - 취득일자.
                 int RIGHT_TITLE_LINE2_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우타이틀_취득일자_y"));
@@ -283,7 +283,7 @@ namespace BRARIVO
                 int RIGHT_TITLE_LINE2_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우타이틀_취득일자_v"));
                 int RIGHT_TITLE_LINE2_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우타이틀_취득일자_h"));
                 String RIGHT_TITLE_LINE2_TITLETEXT = INIFILE.GetIniValue(INI_SEC, "우타이틀_취득일자_문자");
-                PTXLIB.PTXA_PrintTextCH_POINT(result, RIGHT_TITLE_LINE2_POINT_Y + OFFSET_Y, RIGHT_TITLE_LINE2_POINT_X + OFFSET_X, RIGHT_TITLE_LINE2_POINT_V, RIGHT_TITLE_LINE2_POINT_H, Encoding.UTF8.GetBytes(RIGHT_TITLE_LINE2_TITLETEXT.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(labelForm, RIGHT_TITLE_LINE2_POINT_Y + OFFSET_Y, RIGHT_TITLE_LINE2_POINT_X + OFFSET_X, RIGHT_TITLE_LINE2_POINT_V, RIGHT_TITLE_LINE2_POINT_H, Encoding.UTF8.GetBytes(RIGHT_TITLE_LINE2_TITLETEXT.Replace("*", "x")));
 
                 // 16. 좌 밸류 1 - 물품분류번호.
                 int LEFT_VALUE_LINE1_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_분류번호_y"));
@@ -292,42 +292,42 @@ namespace BRARIVO
                 int LEFT_VALUE_LINE1_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_분류번호_h"));
                 // pData fields are used as they are; a null field throws on Replace and fails the
                 // whole job.
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_VALUE_LINE1_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE1_POINT_X + OFFSET_X, LEFT_VALUE_LINE1_POINT_V, LEFT_VALUE_LINE1_POINT_H, Encoding.UTF8.GetBytes(pData.g2bNo.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(labelForm, LEFT_VALUE_LINE1_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE1_POINT_X + OFFSET_X, LEFT_VALUE_LINE1_POINT_V, LEFT_VALUE_LINE1_POINT_H, Encoding.UTF8.GetBytes(pData.g2bNo.Replace("*", "x")));
 
                 // 17. 좌 밸류 2 - 품명.
                 int LEFT_VALUE_LINE2_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_품명_y"));
                 int LEFT_VALUE_LINE2_POINT_X = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_품명_x"));
                 int LEFT_VALUE_LINE2_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_품명_v"));
                 int LEFT_VALUE_LINE2_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_품명_h"));
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_VALUE_LINE2_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE2_POINT_X + OFFSET_X, LEFT_VALUE_LINE2_POINT_V, LEFT_VALUE_LINE2_POINT_H, Encoding.UTF8.GetBytes(pData.thngNm.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(labelForm, LEFT_VALUE_LINE2_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE2_POINT_X + OFFSET_X, LEFT_VALUE_LINE2_POINT_V, LEFT_VALUE_LINE2_POINT_H, Encoding.UTF8.GetBytes(pData.thngNm.Replace("*", "x")));
 
                 // 18. 좌 밸류 3 - 규격명.
                 int LEFT_VALUE_LINE3_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_규격명_y"));
                 int LEFT_VALUE_LINE3_POINT_X = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_규격명_x"));
                 int LEFT_VALUE_LINE3_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_규격명_v"));
                 int LEFT_VALUE_LINE3_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_규격명_h"));
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_VALUE_LINE3_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE3_POINT_X + OFFSET_X, LEFT_VALUE_LINE3_POINT_V, LEFT_VALUE_LINE3_POINT_H, Encoding.UTF8.GetBytes(pData.thngIdntfcNm.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(labelForm, LEFT_VALUE_LINE3_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE3_POINT_X + OFFSET_X, LEFT_VALUE_LINE3_POINT_V, LEFT_VALUE_LINE3_POINT_H, Encoding.UTF8.GetBytes(pData.thngIdntfcNm.Replace("*", "x")));
 
                 // 19. 좌 밸류 4 - 비고.
                 int LEFT_VALUE_LINE4_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_비고_y"));
                 int LEFT_VALUE_LINE4_POINT_X = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_비고_x"));
                 int LEFT_VALUE_LINE4_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_비고_v"));
                 int LEFT_VALUE_LINE4_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "좌밸류_비고_h"));
-                PTXLIB.PTXA_PrintTextCH_POINT(result, LEFT_VALUE_LINE4_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE4_POINT_X + OFFSET_X, LEFT_VALUE_LINE4_POINT_V, LEFT_VALUE_LINE4_POINT_H, Encoding.UTF8.GetBytes(pData.rm.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(labelForm, LEFT_VALUE_LINE4_POINT_Y + OFFSET_Y, LEFT_VALUE_LINE4_POINT_X + OFFSET_X, LEFT_VALUE_LINE4_POINT_V, LEFT_VALUE_LINE4_POINT_H, Encoding.UTF8.GetBytes(pData.rm.Replace("*", "x")));
 
                 // 20. 우 밸류 1 - 취득단가.
                 int RIGHT_VALUE_LINE1_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득단가_y"));
                 int RIGHT_VALUE_LINE1_POINT_X = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득단가_x"));
                 int RIGHT_VALUE_LINE1_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득단가_v"));
                 int RIGHT_VALUE_LINE1_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득단가_h"));
-                PTXLIB.PTXA_PrintTextCH_POINT(result, RIGHT_VALUE_LINE1_POINT_Y + OFFSET_Y, RIGHT_VALUE_LINE1_POINT_X + OFFSET_X, RIGHT_VALUE_LINE1_POINT_V, RIGHT_VALUE_LINE1_POINT_H, Encoding.UTF8.GetBytes(pData.acqsAmt.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(labelForm, RIGHT_VALUE_LINE1_POINT_Y + OFFSET_Y, RIGHT_VALUE_LINE1_POINT_X + OFFSET_X, RIGHT_VALUE_LINE1_POINT_V, RIGHT_VALUE_LINE1_POINT_H, Encoding.UTF8.GetBytes(pData.acqsAmt.Replace("*", "x")));
 
                 // 21. 우 밸류 2 - 취득일자.
                 int RIGHT_VALUE_LINE2_POINT_Y = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득일자_y"));
                 int RIGHT_VALUE_LINE2_POINT_X = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득일자_x"));
                 int RIGHT_VALUE_LINE2_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득일자_v"));
                 int RIGHT_VALUE_LINE2_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "우밸류_취득일자_h"));
-                PTXLIB.PTXA_PrintTextCH_POINT(result, RIGHT_VALUE_LINE2_POINT_Y + OFFSET_Y, RIGHT_VALUE_LINE2_POINT_X + OFFSET_X, RIGHT_VALUE_LINE2_POINT_V, RIGHT_VALUE_LINE2_POINT_H, Encoding.UTF8.GetBytes(pData.acqsDte.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(labelForm, RIGHT_VALUE_LINE2_POINT_Y + OFFSET_Y, RIGHT_VALUE_LINE2_POINT_X + OFFSET_X, RIGHT_VALUE_LINE2_POINT_V, RIGHT_VALUE_LINE2_POINT_H, Encoding.UTF8.GetBytes(pData.acqsDte.Replace("*", "x")));
 
 
                 // 22. 최하단 기타.
@@ -335,7 +335,7 @@ namespace BRARIVO
                 int ETC_VALUE_POINT_X = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "최하단_기타_x"));
                 int ETC_VALUE_POINT_V = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "최하단_기타_v"));
                 int ETC_VALUE_POINT_H = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "최하단_기타_h"));
-                PTXLIB.PTXA_PrintTextCH_POINT(result, ETC_VALUE_POINT_Y + OFFSET_Y, ETC_VALUE_POINT_X + OFFSET_X, ETC_VALUE_POINT_V, ETC_VALUE_POINT_H, Encoding.UTF8.GetBytes(pData.etc.Replace("*", "x")));
+                PTXLIB.PTXA_PrintTextCH_POINT(labelForm, ETC_VALUE_POINT_Y + OFFSET_Y, ETC_VALUE_POINT_X + OFFSET_X, ETC_VALUE_POINT_V, ETC_VALUE_POINT_H, Encoding.UTF8.GetBytes(pData.etc.Replace("*", "x")));
 
                 // 23. 추가문구.
                 string ADD_USE_YN = INIFILE.GetIniValue(INI_SEC, "공급자추가문구인쇄여부");
@@ -343,12 +343,12 @@ namespace BRARIVO
                 // are parsed only in that case, and blank text skips the print.
                 if (ADD_USE_YN.Trim() == "1")
                 {
-                    string ADD_YOUBI = INIFILE.GetIniValue(INI_SEC, "공급자추가문구");
+                    string ADD_TEXT = INIFILE.GetIniValue(INI_SEC, "공급자추가문구");
                     int ADDY = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "공급자추가문구_y"));
                     int ADDX = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "공급자추가문구_x"));
                     int ADDV = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "공급자추가문구_v"));
                     int ADDH = Int32.Parse(INIFILE.GetIniValue(INI_SEC, "공급자추가문구_h"));
-                    if (ADD_YOUBI.Trim().Length > 0) PTXLIB.PTXA_PrintTextCH_POINT(result, ADDY + OFFSET_Y, ADDX + OFFSET_X, ADDV, ADDH, Encoding.UTF8.GetBytes(ADD_YOUBI.Replace("*", "x")));
+                    if (ADD_TEXT.Trim().Length > 0) PTXLIB.PTXA_PrintTextCH_POINT(labelForm, ADDY + OFFSET_Y, ADDX + OFFSET_X, ADDV, ADDH, Encoding.UTF8.GetBytes(ADD_TEXT.Replace("*", "x")));
                 }
 
                 // No increment, so every label carries exactly this tag number, with '*' turned
@@ -357,9 +357,9 @@ namespace BRARIVO
 
                 // Write, verify and print are queued on the same form in this order. Their return
                 // codes are not checked, so a failure shows only in the read-back below.
-                PTXLIB.PTXA_WriteRFID(result, "", "EPC");
-                PTXLIB.PTXA_VerifyRFID(result, "", "EPC", 128, "H");
-                PTXLIB.PTXA_PrintForm(result);
+                PTXLIB.PTXA_WriteRFID(labelForm, "", "EPC");
+                PTXLIB.PTXA_VerifyRFID(labelForm, "", "EPC", 128, "H");
+                PTXLIB.PTXA_PrintForm(labelForm);
 
                 FRM.Invoke((MethodInvoker)delegate
                 {
