@@ -20,11 +20,9 @@ namespace BRARIVO
                 {
                     if (NextLine == true)
                     {
-                        // These format strings contain no date specifiers, so DateTime.ToString
-                        // writes them out as literal text, giving a blank-line and dash separator.
-                        OutputFile.WriteLine(System.DateTime.Now.ToString("\r\n"));
-                        OutputFile.WriteLine(System.DateTime.Now.ToString("----------------------------------------------------------------------------------------------------"));
-                        OutputFile.WriteLine(System.DateTime.Now.ToString("\r\n"));
+                        OutputFile.WriteLine("\r\n");
+                        OutputFile.WriteLine("----------------------------------------------------------------------------------------------------");
+                        OutputFile.WriteLine("\r\n");
                     }
 
                     // Hour, minute and second carry Korean unit suffixes, e.g. "[14시05분09초] "
